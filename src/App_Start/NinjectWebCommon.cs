@@ -9,6 +9,8 @@ using Microsoft.Web.Infrastructure.DynamicModuleHelper;
 using Ninject;
 using Ninject.Web.Common;
 
+[assembly: PreApplicationStartMethod(typeof(MelteRo.App_Start.NinjectWebCommon), "Start")]
+
 namespace MelteRo.App_Start
 {
     public static class NinjectWebCommon 

@@ -46,7 +46,7 @@ namespace MelteRo.Controllers
             {
                 var file = Request.Files[i];
 
-                file.SaveAs(Server.MapPath(@"~\Files\" + System.IO.Path.GetFileName(file.FileName)));
+                file.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(file.FileName)));
             }
 
             return View("Create");

@@ -1,0 +1,1 @@
+<%@ Application Inherits="MelteRo.MvcApplication" Language="C#" %>
