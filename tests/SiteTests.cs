@@ -89,6 +89,7 @@ public class SiteTests
         Assert.Equal("false", await PostText("/Home/Checklogin", $"UserName={name}&Password=wrong"));
         Assert.Equal("/Home/login", await Location(client.GetAsync("/Home/logout")));
         Assert.Equal("/Home/login", await Location(client.GetAsync("/Ad/Index")));
+        Assert.Equal("/Home/login", await Location(Post("/Ad/Create", "Type=a&text=b")));
     }
 
     [Fact]
@@ -132,10 +133,15 @@ public class SiteTests
     [Fact]
     public async Task UploadedPicturesLandInFiles()
     {
-        var name = Unique() + ".jpg";
-        var form = new MultipartFormDataContent { { new ByteArrayContent(Encoding.UTF8.GetBytes("picture")), "files", name } };
+        var name = Unique();
+        var form = new MultipartFormDataContent { { new ByteArrayContent(Encoding.UTF8.GetBytes("picture")), "files", name + ".jpg" } };
+        form.Add(new ByteArrayContent(new byte[1]), "files", name + ".aspx");
+        name = Path.Combine(AppContext.BaseDirectory, "../../../../src/Files", name);
+        Assert.Equal("/Home/login", await Location(client.PostAsync("/Ad/Save", form)));
+        await SignUpAndLogin(client);
         Assert.Contains("Post an ad", await (await client.PostAsync("/Ad/Save", form)).Content.ReadAsStringAsync());
-        Assert.Equal("picture", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../src/Files", name)));
+        Assert.Equal("picture", File.ReadAllText(name + ".jpg"));
+        Assert.False(File.Exists(name + ".aspx"));
     }
 
     [Fact]
@@ -152,6 +158,9 @@ public class SiteTests
         var ad = await LoginAndPostAd();
         var type = Unique();
         Assert.Contains($"value=\"{ad.Type}\"", await Get($"/Ad/Edit/{ad.Id}"));
+        var other = NewClient();
+        await SignUpAndLogin(other);
+        Assert.Equal(HttpStatusCode.NotFound, (await Post($"/Ad/Edit/{ad.Id}", $"Id={ad.Id}&Type={type}", other)).StatusCode);
         await Post($"/Ad/Edit/{ad.Id}", $"Id={ad.Id}&Type={type}&text=changed");
         Assert.Equal(ad with { Type = type, Description = "changed" }, FindAd(await Get("/Home/GetSelectedData?Type=" + type)));
     }
@@ -160,6 +169,9 @@ public class SiteTests
     public async Task DeleteAd()
     {
         var ad = await LoginAndPostAd();
+        var other = NewClient();
+        await SignUpAndLogin(other);
+        Assert.Equal(HttpStatusCode.NotFound, (await Post($"/Ad/Delete/{ad.Id}", "", other)).StatusCode);
         await Post($"/Ad/Delete/{ad.Id}", "");
         Assert.Null(FindAd(await Get("/Home/GetSelectedData?Type=" + ad.Type)));
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using MelteRo.Models;
@@ -42,14 +43,19 @@ namespace MelteRo.Controllers
         [HttpPost]
         public ActionResult Save() 
         {
-            for (int i = 0; i < Request.Files.Count; i++)
+            if (Session["User"] != null)
             {
-                var file = Request.Files[i];
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+                    var file = Request.Files[i];
 
-                file.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(file.FileName)));
+                    if (new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(System.IO.Path.GetExtension(file.FileName).ToLower()))
+                        file.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(file.FileName)));
+                }
+
+                return View("Create");
             }
-
-            return View("Create");
+            return RedirectToAction("../Home/login");
         }
 
         // GET: /Ad/Details/5
@@ -78,15 +84,19 @@ namespace MelteRo.Controllers
         [HttpPost]
         public ActionResult Create(adpost adpost)
         { 
-            if (ModelState.IsValid)
+            if (Session["User"] != null)
             {
-                ViewBag.id = Session["ID"];
-                adpost.Uid = (int?)ViewBag.id;
-                adpost.Description = Request["text"];
-                post.save(adpost);
-                return RedirectToAction("Index");
+                if (ModelState.IsValid)
+                {
+                    ViewBag.id = Session["ID"];
+                    adpost.Uid = (int?)ViewBag.id;
+                    adpost.Description = Request["text"];
+                    post.save(adpost);
+                    return RedirectToAction("Index");
+                }
+                return View(adpost);
             }
-             return View(adpost);
+            return RedirectToAction("../Home/login");
         }
         public ActionResult Edit(int id = 0)
         {
@@ -110,6 +120,11 @@ namespace MelteRo.Controllers
         {
             if (Session["User"] != null)
             {
+                adpost old = post.Adpost_Data(adpost.Id);
+                if (old.Uid != (int?)Session["ID"])
+                {
+                    return HttpNotFound();
+                }
                 if (ModelState.IsValid)
                 {
                     ViewBag.id = Session["ID"];
@@ -136,9 +151,17 @@ namespace MelteRo.Controllers
         [HttpPost, ActionName("Delete")]
         public ActionResult DeleteConfirmed(int id)
         {
-            adpost adpost = post.Adpost_Data(id);
-            post.Delete_obj(adpost);
-            return RedirectToAction("Index");
+            if (Session["User"] != null)
+            {
+                adpost adpost = post.Adpost_Data(id);
+                if (adpost.Uid != (int?)Session["ID"])
+                {
+                    return HttpNotFound();
+                }
+                post.Delete_obj(adpost);
+                return RedirectToAction("Index");
+            }
+            return RedirectToAction("../Home/login");
         }
 
         protected override void Dispose(bool disposing)

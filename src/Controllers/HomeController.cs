@@ -73,6 +73,7 @@ namespace MelteRo.Controllers
             if (Session["User"] != null)
             {
                 Session["User"] = null;
+                Session["ID"] = null;
                 return RedirectToAction("../Home/login");
             }
             else if(Session["Admin"]!=null)

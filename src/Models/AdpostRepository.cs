@@ -53,7 +53,7 @@ namespace MelteRo.Models
 
         public void Edit(adpost ad)
         {
-            db.adposts.Update(ad);
+            db.Entry(db.adposts.Find(ad.Id)).CurrentValues.SetValues(ad);
             db.SaveChanges();
         }
 
