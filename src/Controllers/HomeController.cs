@@ -12,10 +12,10 @@ namespace MelteRo.Controllers
         private IAdpostRepository post;
         Database1Entities3 db = new Database1Entities3();
 
-        public HomeController(IAdpostRepository u, IUserRepository uu)
+        public HomeController(IAdpostRepository ad, IUserRepository u)
         {
-            post = u;
-            repo = uu;
+            post = ad;
+            repo = u;
         }
 
         // GET: /Home/
