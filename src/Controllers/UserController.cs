@@ -37,9 +37,9 @@ namespace MelteRo.Controllers
         // POST: /User/Signup
 
         [HttpPost]
-        public ActionResult Signup(user usr_)
+        public ActionResult Signup(user usr)
         {
-            (repo).save(usr_);
+            repo.save(usr);
              return RedirectToAction("../Home/login");
         }
 
@@ -47,8 +47,8 @@ namespace MelteRo.Controllers
         public JsonResult CheckUserName()
         {
             string UserName = Request["UserName"];
-            bool user = (repo).CheckUserName(UserName);
-            if (user == false)
+            bool free = repo.CheckUserName(UserName);
+            if (free == false)
             {
                 return Json("The username already exists", JsonRequestBehavior.AllowGet);
             }
