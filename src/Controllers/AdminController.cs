@@ -23,9 +23,8 @@ namespace MelteRo.Controllers
         public ActionResult Checklogin(admin ad)
         {
 
-            string UserName = ad.UserName;
-            bool user = repo.CheckUserName(UserName, ad.Password);
-            if (user == false)
+            bool valid = repo.CheckUserName(ad.UserName, ad.Password);
+            if (valid == false)
             {
                 return RedirectToAction("../Admin/Index");
             }
